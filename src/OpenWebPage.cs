@@ -44,6 +44,7 @@ public class OpenWebPage
         {
             return;
         }
+        Application.OpenURL(url);
     }
     /// <summary>
     /// 打开INS

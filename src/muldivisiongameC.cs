@@ -141,7 +141,7 @@ public class muldivisiongameC : MonoBehaviour
                 index2 = divisionIndex[randomIndex];
                 rightAnswer = (mul1 * index1) / index2;
             }
-            allQuestions.Add(new Vector3(mul1,index1));
+            allQuestions.Add(new Vector3(mul1,index1,index2));
             QuestionTrans.Find("1").GetComponent<Text>().text = mul1.ToString();
             QuestionTrans.Find("2").GetComponent<Text>().text = index1.ToString();
             QuestionTrans.Find("3").GetComponent<Text>().text = index2.ToString();

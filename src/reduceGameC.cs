@@ -171,7 +171,7 @@ public class reducegameC : MonoBehaviour {
     IEnumerator PlayEndGameAnimation()
     {
 
-        GameData.instance.AddGoldNum(3);
+        GameData.instance.AddGoldNum(coinNum);
         GameObject go = UIManager.instance.ShowCoin(transform);
         AudioPlayer.Instance.PlaySound("coin", 1, 0);
         yield return new WaitForSeconds(2);

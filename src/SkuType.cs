@@ -1,0 +1,5 @@
+public enum SkuType
+{
+    Managed,
+    Unmanaged,
+}
