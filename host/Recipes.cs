@@ -25,6 +25,7 @@ public static class Recipes
         Engine.prefabs["UIPrefab/ParentalGate"] = go =>
         {
             ParentalGate gate = go.AddComponent<ParentalGate>();
+            go.transform.Find("InputField").GetComponent<InputField>();
             Wire(go.transform, "btn_confirm", gate.ConfirmBtnClick);
             Wire(go.transform, "btn_close", gate.CloseBtnClick);
         };
@@ -45,6 +46,7 @@ public static class Recipes
         Engine.prefabs["UIPrefab/Exchange"] = go =>
         {
             UI_Exchange exchange = go.AddComponent<UI_Exchange>();
+            go.transform.Find("InputField").GetComponent<InputField>();
             Wire(go.transform, "btn_confirm", exchange.ConfirmBtnClick);
             Wire(go.transform, "btn_quit", exchange.QuitBrnClick);
         };

@@ -746,21 +746,29 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public float volume = 1f;
-        public bool isPlaying;
+        private bool playing;
+        private float endTime;
+
+        // A clip that is not looped ends after its length.
+        public bool isPlaying
+        {
+            get { return playing && (loop || Time.time < endTime); }
+        }
 
         public void Play()
         {
-            isPlaying = clip != null;
+            PlayDelayed(0);
         }
 
         public void PlayDelayed(float delay)
         {
-            Play();
+            playing = clip != null;
+            endTime = Time.time + delay + (clip != null ? clip.length : 0);
         }
 
         public void Stop()
         {
-            isPlaying = false;
+            playing = false;
         }
     }
 

@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -40,7 +41,7 @@ public sealed class Game : IDisposable
 
     public string Screen
     {
-        get { return Player.Show(); }
+        get { return Player.Show() + "\n"; }
     }
 
     public string Text(string path)
@@ -62,10 +63,34 @@ public sealed class Game : IDisposable
         Do("wait 2.5");
     }
 
+    /// <summary>The clips that are playing now.</summary>
+    public string[] Playing
+    {
+        get { return Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying).Select(s => s.clip.name).ToArray(); }
+    }
+
+    /// <summary>A grown-up's answer to the parental gate on the screen: the product it asks, or one more.</summary>
+    public void AnswerGate(bool right)
+    {
+        int[] factors = Regex.Matches(Text("ParentalGate/txt_question"), "[0-9]+").Select(m => int.Parse(m.Value)).ToArray();
+        Player.Lookup("ParentalGate/InputField").GetComponent<InputField>().text = (factors[0] * factors[1] + (right ? 0 : 1)).ToString();
+        Assert.Equal("", Do("tap ParentalGate/btn_confirm"));
+    }
+
+    /// <summary>What the native plug-in sends back, by name, to the game's receiver (PluginManager or PluginManagerAD).</summary>
+    public void Native(string receiver, string method, string value = "")
+    {
+        GameObject.Find(receiver).SendMessage(method, value);
+        Do("wait 0.1");
+    }
+
     public void Dispose()
     {
         Console.SetOut(console);
         Assert.Empty(Engine.errors);
-        Directory.Delete(dir, true);
+        if (Directory.Exists(dir))
+        {
+            Directory.Delete(dir, true);
+        }
     }
 }
