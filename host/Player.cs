@@ -32,6 +32,12 @@ public static class Player
     public static void Launch(string dataPath)
     {
         Engine.Reset(dataPath);
+        Start();
+    }
+
+    /// <summary>Starts the game in the world as it is.</summary>
+    public static void Start()
+    {
         Recipes.Register();
         new GameObject("GameManager").AddComponent<GameManager>();
         SceneManager.LoadScene("gamebegin");

@@ -41,6 +41,7 @@ public static class Recipes
             Wire(go.transform, "main/btn_buy", shop.BuyBtnClick);
             Wire(go.transform, "main/btn_ad", shop.ADBtnClick);
             Wire(go.transform, "btn_quit", shop.QuitBtnClick);
+            go.transform.Find("buyImg").GetComponent<Image>().sprite = Resources.Load<Sprite>("Texture/shop/bought");
             Hide(go.transform, "buyImg");
         };
         Engine.prefabs["UIPrefab/Exchange"] = go =>

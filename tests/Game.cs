@@ -31,7 +31,7 @@ public sealed class Game : IDisposable
         }
         Application.systemLanguage = language;
         before?.Invoke();
-        Player.Launch(dir);
+        Player.Start();
     }
 
     public string Do(string command)
