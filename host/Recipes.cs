@@ -262,11 +262,13 @@ public static class Recipes
             shelf.Find("shadow");
             shelf.gameObject.SetActive(false);
         }
-        Transform scroll = Node(main, "ItemView/box1/ScrollRect", 0, -300);
+        Transform scroll = Node(main, "ItemView/box1/ScrollRect", 0, 300);
         ScrollRect rect = scroll.GetComponent<ScrollRect>();
         rect.content = (RectTransform)scroll.Find("Content");
         rect.horizontal = true;
         scroll.Find("ItemPrefab/icon").GetComponent<UGUIDrag>();
+        Node(main, "ItemView", 0, -600);
+        Node(main, "btn_back", 800, 300);
         Wire(main, "btn_back", toys.OnBtnBack);
         dollTIp tip = main.Find("tip").GetComponent<dollTIp>();
         Wire(main, "tip/btn_quit", tip.QuitBtnClick);

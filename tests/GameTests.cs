@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -36,8 +37,8 @@ public class GameTests
         Assert.StartsWith("scene " + row[2], game.Screen);
     }
 
-    /// <summary>The question on the screen, worked out as written: × and ÷ before + and −.</summary>
-    internal static int Solve(Game game, string[] row)
+    /// <summary>The question on the screen, as its numbers and operations, worked out as written: × and ÷ before + and −.</summary>
+    internal static int Solve(Game game, string[] row, out string question)
     {
         var numbers = new List<int>();
         var ops = new List<string>();
@@ -56,6 +57,7 @@ public class GameTests
                 numbers.Add(game.Number("game/question/" + (i + 1)));
             }
         }
+        question = numbers[0] + string.Concat(ops.Select((op, i) => " " + op + " " + numbers[i + 1]));
         var terms = new List<int> { numbers[0] };
         for (int i = 0; i < ops.Count; i++)
         {
@@ -69,13 +71,15 @@ public class GameTests
         return terms.Sum();
     }
 
-    /// <summary>Ten questions, answered from the screen; wrong is the number of the question answered wrong (0: none).</summary>
-    internal static void PlayRound(Game game, string[] row, int wrong)
+    /// <summary>Ten questions, answered from the screen, each first shown to check; wrong is the one answered wrong (0: none).</summary>
+    internal static void PlayRound(Game game, string[] row, int wrong, Action<string, int> check = null)
     {
         for (int i = 1; i <= 10; i++)
         {
             game.Do("wait 2.5");
-            game.Answer(Solve(game, row), i != wrong);
+            int answer = Solve(game, row, out string question);
+            check?.Invoke(question, answer);
+            game.Answer(answer, i != wrong);
         }
         game.Do("wait 6");
         if (row[2] == "plusgame")
@@ -111,13 +115,80 @@ public class GameTests
                     game.Do("tap game/btn_quit");
                     if (row[1] != null)
                     {
-                        Assert.StartsWith("scene choosegame", game.Screen);
                         game.Do("tap main/btn_quit");
                     }
-                    Assert.StartsWith("scene gamebegin", game.Screen);
                 }
             }
             Assert.Equal(coins, PlayerPrefs.GetInt("goldnum"));
+        }
+    }
+
+    [Fact]
+    public void MixedGamesChooserOpensEachGameAndQuitsHome()
+    {
+        using (Game game = new Game())
+        {
+            BuyFullVersion(game);
+            game.Do("tap main/btn_mix");
+            Assert.Contains("Sound/BgMusic/bgm_game5", game.Playing);
+            foreach (string[] row in Games.Skip(4))
+            {
+                game.Do("tap " + row[1]);
+                Assert.StartsWith("scene " + row[2], game.Screen);
+                game.Do("tap game/btn_quit");
+                Assert.StartsWith("scene choosegame", game.Screen);
+            }
+            game.Do("tap main/btn_quit");
+            Assert.StartsWith("scene gamebegin", game.Screen);
+        }
+    }
+
+    [Fact]
+    public void QuestionsAtEachRangeKeepWithinItWithFourDifferentChoicesAndNoRepeat()
+    {
+        using (Game game = new Game())
+        {
+            BuyFullVersion(game);
+            foreach (int limit in new[] { 20, 50, 100, 200 })
+            {
+                foreach (string[] row in Games)
+                {
+                    Enter(game, row);
+                    var asked = new HashSet<string>();
+                    PlayRound(game, row, 0, (question, answer) =>
+                    {
+                        int[] choices = Enumerable.Range(1, 4).Select(i => game.Number("game/ChooseUI/" + i + "/num")).ToArray();
+                        Assert.True(asked.Add(question), question + " asked twice");
+                        Assert.Equal(4, choices.Distinct().Count());
+                        Assert.Contains(answer, choices);
+                        Assert.All(choices, c => Assert.InRange(c, 0, limit));
+                    });
+                    game.Do("tap game/btn_quit");
+                    if (row[1] != null)
+                    {
+                        game.Do("tap main/btn_quit");
+                    }
+                }
+                game.Do("tap main/btn_limitNum");
+            }
+        }
+    }
+
+    [Fact]
+    public void MultiplyThenDivideIsNotAskedTwiceInARound()
+    {
+        using (Game game = new Game())
+        {
+            BuyFullVersion(game);
+            string[] row = Games[5];
+            for (int round = 0; round < 15; round++)
+            {
+                Enter(game, row);
+                var asked = new HashSet<string>();
+                PlayRound(game, row, 0, (question, answer) => Assert.True(asked.Add(question), question + " asked twice"));
+                game.Do("tap game/btn_quit");
+                game.Do("tap main/btn_quit");
+            }
         }
     }
 }
