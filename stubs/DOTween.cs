@@ -113,26 +113,17 @@ namespace DG.Tweening
             }
         }
 
-        internal static int Kill(Component target, bool complete)
+        // Killed tweens call no callback; no caller asks for them to complete first.
+        internal static int Kill(Component target)
         {
             int count = 0;
             foreach (Tweener t in tweens.ToArray())
             {
-                if (!ReferenceEquals(t.target, target))
+                if (ReferenceEquals(t.target, target))
                 {
-                    continue;
+                    Remove(t);
+                    count++;
                 }
-                if (complete && !t.TargetGone && t.loops >= 0)
-                {
-                    if (t.apply == null)
-                    {
-                        t.apply = t.begin();
-                    }
-                    t.completedLoops = t.loops - 1;
-                    t.ApplyCycle(1f);
-                }
-                Remove(t);
-                count++;
             }
             return count;
         }
@@ -259,7 +250,7 @@ namespace DG.Tweening
 
         public static int DOKill(this Component target, bool complete = false)
         {
-            return DOTween.Kill(target, complete);
+            return DOTween.Kill(target);
         }
     }
 
