@@ -15,9 +15,9 @@ public static class Recipes
         Engine.scenes["reducegame"] = Reduce;
         Engine.scenes["mulgame"] = Mul;
         Engine.scenes["divisiongame"] = Division;
-        Engine.scenes["plusreduce"] = () => Mixed<reducePlusgameC>(3);
-        Engine.scenes["muldivision"] = () => Mixed<muldivisiongameC>(3);
-        Engine.scenes["mixgame"] = () => Mixed<mixgameC>(4);
+        Engine.scenes["plusreduce"] = () => Mixed<reducePlusgameC>();
+        Engine.scenes["muldivision"] = () => Mixed<muldivisiongameC>();
+        Engine.scenes["mixgame"] = () => Mixed<mixgameC>();
         Engine.scenes["Dollmachine"] = Dollmachine;
         Engine.prefabs["UIPrefab/RelaxPage"] = go => go.AddComponent<UI_relaxpage>();
         Engine.prefabs["UIPrefab/gold"] = go => Node(go.transform, "pos", -800, 450);
@@ -234,20 +234,16 @@ public static class Recipes
         Wire(game, "btn_quit", division.QuitBtnClick);
     }
 
-    /// <summary>The mixed games: a question of numbers in 1..count (and the answer after them), balloons and a boat.</summary>
-    private static void Mixed<T>(int count) where T : MonoBehaviour
+    /// <summary>The mixed games: their question, balloons and dragons, set on the same-named inspector fields of each.</summary>
+    private static void Mixed<T>() where T : MonoBehaviour
     {
         Transform game = Canvas().Find("game");
         T script = game.GetComponent<T>();
-        Transform question = game.Find("question"), balloons = game.Find("balloons"), dragons = game.Find("dragons");
-        Marks(balloons, "right");
-        Transform choose = Choices(game);
-        foreach (string field in new[] { "chooseUI", "QuestionTrans", "ballonTrans", "drgonTrans" })
-        {
-            typeof(T).GetField(field).SetValue(script, field == "chooseUI" ? choose : field == "QuestionTrans" ? question : field == "ballonTrans" ? balloons : dragons);
-        }
-        Action<Button> quit = (Action<Button>)Delegate.CreateDelegate(typeof(Action<Button>), script, "QuitBtnClick");
-        Wire(game, "btn_quit", quit);
+        typeof(T).GetField("chooseUI").SetValue(script, Choices(game));
+        typeof(T).GetField("QuestionTrans").SetValue(script, game.Find("question"));
+        typeof(T).GetField("ballonTrans").SetValue(script, Marks(game.Find("balloons"), "right"));
+        typeof(T).GetField("drgonTrans").SetValue(script, game.Find("dragons"));
+        Wire(game, "btn_quit", (Action<Button>)Delegate.CreateDelegate(typeof(Action<Button>), script, "QuitBtnClick"));
     }
 
     private static void Dollmachine()

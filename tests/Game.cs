@@ -54,10 +54,9 @@ public sealed class Game : IDisposable
         return int.Parse(Text(path));
     }
 
-    /// <summary>Clicks the choice that shows answer (or the first other one when wrong), then lets the round go on.</summary>
+    /// <summary>Clicks the choice that shows answer (or the first other one when wrong), then lets the round go on to the next question.</summary>
     public void Answer(int answer, bool right = true)
     {
-        Do("wait 1");
         string choice = Enumerable.Range(1, 4).Select(i => "game/ChooseUI/" + i).First(p => (Text(p + "/num") == answer.ToString()) == right);
         Assert.Equal("", Do("click " + choice));
         Do("wait 2.5");

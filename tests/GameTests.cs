@@ -74,9 +74,9 @@ public class GameTests
     /// <summary>Ten questions, answered from the screen, each first shown to check; wrong is the one answered wrong (0: none).</summary>
     internal static void PlayRound(Game game, string[] row, int wrong, Action<string, int> check = null)
     {
+        game.Do("wait 1.5");
         for (int i = 1; i <= 10; i++)
         {
-            game.Do("wait 2.5");
             int answer = Solve(game, row, out string question);
             check?.Invoke(question, answer);
             game.Answer(answer, i != wrong);
