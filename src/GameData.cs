@@ -160,7 +160,7 @@ public class GameData
     /// </summary>
     public void isShowEvalute()
     {
-        if (PlayerPrefs.GetInt("isEvalute") == 0 && CalculateTime(PlayerPrefs.GetString("EvaluteTime")))
+        if (PlayerPrefs.GetInt("Evalute") == 0 && CalculateTime(PlayerPrefs.GetString("EvaluteTime")))
         {
             if (GameTime > 2)
             {

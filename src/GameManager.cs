@@ -119,7 +119,7 @@ public class GameManager : MonoBehaviour
                     TimeSpan ts = (DateTime.Now - Convert.ToDateTime(PlayerPrefs.GetString("intervalTime")));
                     if (ts.TotalSeconds >= 5)
                     {
-                        PlayerPrefs.SetInt("isEvalute", 1);
+                        PlayerPrefs.SetInt("Evalute", 1);
                         this.isshowEvalute = false;
                     }
                 }

@@ -237,6 +237,7 @@ public class PutToy : MonoBehaviour
         dropFrame.GetComponent<Image>().SetNativeSize();
         dropFrame.Find("icon").GetComponent<Image>().sprite = drag.GetComponent<Image>().sprite;
         dropFrame.Find("icon").GetComponent<Image>().SetNativeSize();
+        dropFrame.GetComponent<Toy>().id = drag.GetComponent<Toy>().id;
 
         string key = "Toy" + drag.GetComponent<Toy>().id;
         PlayerPrefs.SetString(key + "_Place", "Shelves");
@@ -284,6 +285,7 @@ public class PutToy : MonoBehaviour
         dropFrame.gameObject.SetActive(true);
         dropFrame.GetComponent<Image>().sprite = drag.GetComponent<Image>().sprite;
         dropFrame.GetComponent<Image>().SetNativeSize();
+        dropFrame.GetComponent<Toy>().id = drag.GetComponent<Toy>().id;
 
         string key = "Toy" + drag.GetComponent<Toy>().id;
         PlayerPrefs.SetString(key + "_Place", "ScrollRect");

@@ -13,6 +13,7 @@ public class UI_EvaluteCon : MonoBehaviour
 	public void YesBtnClcik(Button button)
     {
         AudioPlayer.Instance.PlayUIButtonSound();
+        GameManager.instance.SetisShowEvalute();
         AnalyAdapter.getInstance().rateus();
     }
 

@@ -94,6 +94,7 @@ public class gamebeginC : MonoBehaviour {
     public void EvaluteBtnClick(Button button)
     {
         AudioPlayer.Instance.PlayUIButtonSound();
+        GameManager.instance.SetisShowEvalute();
         AnalyAdapter.getInstance().rateus();
     }
 

@@ -17,6 +17,7 @@ public class unlockEvalute : MonoBehaviour {
     public void EvaluteBtnClick(Button button)
     {
         AudioPlayer.Instance.PlayUIButtonSound();
+        GameManager.instance.SetisShowEvalute();
         AnalyAdapter.getInstance().rateus();
     }
 	

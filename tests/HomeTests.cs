@@ -90,40 +90,50 @@ public class HomeTests
         {
             Application.platform = RuntimePlatform.Android;
             IapAdapter.getInstance().setSwitch("showMarket", true);
-            for (int visit = 2; visit <= 8; visit++)
+            for (int visit = 2; visit <= 4; visit++)
             {
-                game.Do("tap main/btn_plus");
-                game.Do("tap game/btn_quit");
+                Visit(game);
                 Assert.Equal(visit == 4, game.Screen.Contains("button EvalutePage/btn_yes"));
                 Assert.Contains("button main/btn_rateus", game.Screen);
-                if (visit == 4)
-                {
-                    game.Do("tap EvalutePage/btn_yes");
-                    Assert.Contains("AnalyAdapter: rateus", game.log.ToString());
-                    game.Native("PluginManager", "OnRateusSucced");
-                    Assert.DoesNotContain("EvalutePage", game.Screen);
-                    Assert.DoesNotContain("btn_rateus", game.Screen);
-                    game.Do("tap main/btn_plus");
-                    game.Do("tap game/btn_quit");
-                    Assert.DoesNotContain("btn_rateus", game.Screen);
-                    PlayerPrefs.SetInt("Evalute", 0);
-                }
             }
+            game.Do("tap EvalutePage/btn_yes");
+            Assert.Contains("AnalyAdapter: rateus", game.log.ToString());
+            game.Native("PluginManager", "OnRateusSucced");
+            Assert.DoesNotContain("EvalutePage", game.Screen);
+            Assert.DoesNotContain("btn_rateus", game.Screen);
+            PlayerPrefs.SetString("EvaluteTime", DateTime.Now.AddDays(-1).ToString("yyyy/MM/dd HH:mm:ss"));
+            NoDialogForFourVisits(game);
         }
         using (Game game = new Game())
         {
-            GameManager.instance.SetisShowEvalute();
+            for (int visit = 2; visit <= 4; visit++)
+            {
+                Visit(game);
+            }
+            game.Do("tap EvalutePage/btn_yes");
             Engine.Focus(true);
-            Assert.Equal(0, PlayerPrefs.GetInt("isEvalute"));
+            Assert.Equal(0, PlayerPrefs.GetInt("Evalute"));
+            game.Do("tap EvalutePage/btn_quit");
+            NoDialogForFourVisits(game);
             PlayerPrefs.SetString("intervalTime", DateTime.Now.AddSeconds(-6).ToString("yyyy/MM/dd HH:mm:ss"));
             Engine.Focus(true);
-            Assert.Equal(1, PlayerPrefs.GetInt("isEvalute"));
-            PlayerPrefs.SetString("EvaluteTime", "");
-            for (int visit = 2; visit <= 5; visit++)
-            {
-                game.Do("tap main/btn_plus");
-                game.Do("tap game/btn_quit");
-            }
+            Assert.Equal(1, PlayerPrefs.GetInt("Evalute"));
+            PlayerPrefs.SetString("EvaluteTime", DateTime.Now.AddDays(-1).ToString("yyyy/MM/dd HH:mm:ss"));
+            NoDialogForFourVisits(game);
+        }
+    }
+
+    private static void Visit(Game game)
+    {
+        game.Do("tap main/btn_plus");
+        game.Do("tap game/btn_quit");
+    }
+
+    private static void NoDialogForFourVisits(Game game)
+    {
+        for (int visit = 0; visit < 4; visit++)
+        {
+            Visit(game);
             Assert.DoesNotContain("EvalutePage", game.Screen);
         }
     }

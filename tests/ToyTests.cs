@@ -23,11 +23,17 @@ public class ToyTests
             Assert.DoesNotContain(List + "/Content/1/icon", game.Screen);
             Assert.Equal("Shelves", PlayerPrefs.GetString("Toy1_Place"));
 
+            game.Do("drag " + List + "/Content/2/icon main/shelves/0");
+            game.Do("drag main/shelves/0 " + List);
             game.Do("drag main/shelves/2 " + List);
             Assert.DoesNotContain("main/shelves/", game.Screen);
-            Assert.Contains("image " + List + "/Content/1/icon: Image/Dollmachine/duck\n", game.Screen);
+            Assert.Contains("image " + List + "/Content/1/icon: Image/Dollmachine/rabbit\n", game.Screen);
+            Assert.Contains("image " + List + "/Content/2/icon: Image/Dollmachine/duck\n", game.Screen);
+            game.Do("drag " + List + "/Content/2/icon main/shelves/1");
             game.Do("tap main/btn_back");
-            Assert.Contains("image " + List + "/Content/1/icon: Image/Dollmachine/duck\n", game.Screen);
+            Assert.Contains("image main/shelves/1: Image/Dollmachine/duck\n", game.Screen);
+            Assert.Contains("image " + List + "/Content/1/icon: Image/Dollmachine/rabbit\n", game.Screen);
+            Assert.DoesNotContain("main/shelves/0", game.Screen);
             Assert.Contains("button main/tip/btn_quit", game.Screen);
             game.Do("tap main/btn_back");
             Assert.DoesNotContain("main/tip", game.Screen);
