@@ -1,6 +1,7 @@
 // The start: plays the Unity player's part for the game's scripts. It builds the persistent objects,
 // opens the home page and runs frames; typed commands, one a line, press buttons, click and drag
-// with the mouse, let time pass and show the screen. The scenes and prefabs come from Recipes.
+// with the mouse, type into fields, let time pass and show the screen. The scenes and prefabs come
+// from Recipes.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -67,13 +68,15 @@ public static class Player
                     return Click(words[1]);
                 case "drag" when words.Length == 3:
                     return Drag(words[1], words[2]);
+                case "type" when words.Length >= 3:
+                    return Type(words[1], line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries)[2]);
                 case "wait" when words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds):
                     Run((int)Math.Ceiling(seconds / Engine.frameTime));
                     return string.Empty;
                 case "show" when words.Length == 1:
                     return Show();
                 default:
-                    return "unknown command: " + line.Trim() + " (tap PATH, click PATH, drag PATH TO, wait SECONDS, show, quit)";
+                    return "unknown command: " + line.Trim() + " (tap PATH, click PATH, drag PATH TO, type PATH TEXT, wait SECONDS, show, quit)";
             }
         }
         catch (Exception e)
@@ -116,6 +119,16 @@ public static class Player
         {
             return "no button to press at " + path;
         }
+        Transform page = button.transform;
+        while (page.parent.parent != null)
+        {
+            page = page.parent;
+        }
+        Transform cover = page.parent.Cast<Transform>().SkipWhile(c => c != page).Skip(1).LastOrDefault(c => c.gameObject.activeSelf);
+        if (cover != null)
+        {
+            return "the press went to " + cover.name + ", which covers " + path;
+        }
         button.onClick.Invoke();
         Run(2);
         return button.transform == t ? string.Empty : "the press went to " + button.name + ", which covers " + path;
@@ -132,6 +145,18 @@ public static class Player
         Run(1);
         Engine.SetMouse(t.position, false);
         Run(2);
+        return string.Empty;
+    }
+
+    private static string Type(string path, string text)
+    {
+        Transform t = Lookup(path);
+        InputField field = Object.FindObjectsOfType<InputField>().FirstOrDefault(f => f.enabled && f.transform == t);
+        if (field == null)
+        {
+            return "no field to type into at " + path;
+        }
+        field.text = text;
         return string.Empty;
     }
 

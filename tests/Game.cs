@@ -72,7 +72,7 @@ public sealed class Game : IDisposable
     public void AnswerGate(bool right)
     {
         int[] factors = Regex.Matches(Text("ParentalGate/txt_question"), "[0-9]+").Select(m => int.Parse(m.Value)).ToArray();
-        Player.Lookup("ParentalGate/InputField").GetComponent<InputField>().text = (factors[0] * factors[1] + (right ? 0 : 1)).ToString();
+        Assert.Equal("", Do("type ParentalGate/InputField " + (factors[0] * factors[1] + (right ? 0 : 1))));
         Assert.Equal("", Do("tap ParentalGate/btn_confirm"));
     }
 

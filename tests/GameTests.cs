@@ -29,6 +29,10 @@ public class GameTests
 
     internal static void Enter(Game game, string[] row)
     {
+        if (Player.Lookup("EvalutePage") != null)
+        {
+            game.Do("tap EvalutePage/btn_quit");
+        }
         game.Do("tap " + row[0]);
         if (row[1] != null)
         {

@@ -56,12 +56,16 @@ public class HomeTests
             game.Do("tap GameSetting/main/btn_restore");
             Assert.Contains("IapAdapter: restore", game.log.ToString());
             game.Do("tap GameSetting/main/btn_exchange");
-            Player.Lookup("Exchange/InputField").GetComponent<UnityEngine.UI.InputField>().text = "GIFT-2026";
+            Assert.Equal("the press went to Exchange, which covers GameSetting/btn_quit", game.Do("tap GameSetting/btn_quit"));
+            Assert.Equal("", game.Do("type Exchange/InputField GIFT-2026"));
             game.Do("tap Exchange/btn_confirm");
             Assert.Contains("IapAdapter: redemption code GIFT-2026", game.log.ToString());
             game.Do("tap Exchange/btn_quit");
+            Assert.Equal("the press went to GameSetting, which covers main/btn_plus", game.Do("tap main/btn_plus"));
             game.Do("tap GameSetting/btn_quit");
             Assert.DoesNotContain("GameSetting", game.Screen);
+            Assert.Equal("", game.Do("tap main/btn_plus"));
+            Assert.StartsWith("scene plusgame", game.Screen);
         }
     }
 
@@ -72,6 +76,7 @@ public class HomeTests
         {
             game.Do("wait 3600");
             Assert.Matches("text RelaxPage/txt_time: 1:5[0-9]\n", game.Screen + "\n");
+            Assert.Equal("the press went to RelaxPage, which covers main/btn_plus", game.Do("tap main/btn_plus"));
             game.Do("wait 60");
             Assert.Matches("text RelaxPage/txt_time: 0:5[0-9]\n", game.Screen + "\n");
             game.Do("wait 60");

@@ -11,6 +11,7 @@ public class ShopTests
             Assert.Contains("covers main/btn_division", game.Do("tap main/btn_division"));
             Assert.StartsWith("scene gamebegin", game.Screen);
             Assert.Contains("button Shop/main/btn_buy", game.Screen);
+            Assert.Equal("the press went to Shop, which covers main/btn_mix", game.Do("tap main/btn_mix"));
             Assert.Equal("divisiongame", GameData.instance.currentLevel);
             game.Do("tap Shop/main/btn_ad");
             game.Native("PluginManagerAD", "OnAdVideoReward");
