@@ -15,7 +15,13 @@ public class AllLockCon : MonoBehaviour
 
     void Start()
     {
+        IapManager.instance.onPurchaseItemsSuccess += ReFreshLock;
         ReFreshLock();
+    }
+
+    void OnDestroy()
+    {
+        IapManager.instance.onPurchaseItemsSuccess -= ReFreshLock;
     }
 
     public void ReFreshLock()

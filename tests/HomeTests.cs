@@ -55,6 +55,9 @@ public class HomeTests
             Assert.Contains("Sound/BgMusic/bgm_ui", game.Playing);
             game.Do("tap GameSetting/main/btn_restore");
             Assert.Contains("IapAdapter: restore", game.log.ToString());
+            Assert.Contains("button main/btn_division/lock", game.Screen);
+            game.Native("PluginManager", "OnRestoreQuerySuccess", "2");
+            Assert.DoesNotContain("btn_division/lock", game.Screen);
             game.Do("tap GameSetting/main/btn_exchange");
             Assert.Equal("the press went to Exchange, which covers GameSetting/btn_quit", game.Do("tap GameSetting/btn_quit"));
             Assert.Equal("", game.Do("type Exchange/InputField GIFT-2026"));
@@ -64,8 +67,8 @@ public class HomeTests
             Assert.Equal("the press went to GameSetting, which covers main/btn_plus", game.Do("tap main/btn_plus"));
             game.Do("tap GameSetting/btn_quit");
             Assert.DoesNotContain("GameSetting", game.Screen);
-            Assert.Equal("", game.Do("tap main/btn_plus"));
-            Assert.StartsWith("scene plusgame", game.Screen);
+            Assert.Equal("", game.Do("tap main/btn_division"));
+            Assert.StartsWith("scene divisiongame", game.Screen);
         }
     }
 
