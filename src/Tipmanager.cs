@@ -11,7 +11,7 @@ public class Tipmanager : MonoBehaviour {
         {
             if(_instance==null)
             {
-                _instance=new Tipmanager();
+                _instance=new GameObject("Tipmanager").AddComponent<Tipmanager>();
             }
             return _instance;
         }
@@ -101,7 +101,7 @@ public class Tipmanager : MonoBehaviour {
             tipprefab = GameObject.Instantiate(go);
             tipprefab.transform.position = new Vector3(beginPos.x+offset.x, beginPos.y+offset.y, 0);
             tipprefab.transform.localScale = Vector3.one;
-            tipprefab.transform.DOMoveY(beginPos.y + 0.5f, 1).SetLoops(4, LoopType.Yoyo).OnComplete(delegate {
+            tipprefab.transform.DOMoveY(beginPos.y + offset.y + 0.5f, 1).SetLoops(4, LoopType.Yoyo).OnComplete(delegate {
                 Destroy(tipprefab);
             });
 
@@ -110,7 +110,7 @@ public class Tipmanager : MonoBehaviour {
         {
             tipprefab.transform.DOKill();
             tipprefab.transform.position = new Vector3(beginPos.x + offset.x, beginPos.y + offset.y, 0);
-            tipprefab.transform.DOMoveY(beginPos.y + 0.5f, 1).SetLoops(4, LoopType.Yoyo).OnComplete(delegate {
+            tipprefab.transform.DOMoveY(beginPos.y + offset.y + 0.5f, 1).SetLoops(4, LoopType.Yoyo).OnComplete(delegate {
                 Destroy(tipprefab);
             });
         }
@@ -152,7 +152,12 @@ public class Tipmanager : MonoBehaviour {
                 tipprefab.transform.SetParent(trans);
             }
             tipprefab.transform.localPosition = Vector3.zero;
-            tipprefab.transform.DOMoveY(beginPos.y + 0.5f, 1).SetLoops(4, LoopType.Yoyo).OnComplete(delegate {
+            tipprefab.transform.localScale = new Vector3(78, 78, 78);
+            tipprefab.SetActive(true);
+            tipprefab.transform.DOMoveY(beginPos.y + 0.5f, 1).SetLoops(4, LoopType.Yoyo).OnStepComplete(delegate {
+                tipprefab.gameObject.SetActive(!tipprefab.gameObject.activeSelf);
+
+            }).OnComplete(delegate {
                 Destroy(tipprefab);
             });
         }

@@ -226,7 +226,7 @@ public class UI_morebtn : MonoBehaviour {
         else
         {
             timer = 0;
-            if (currentBgNum == 15)
+            if (currentBgNum == (int)Allgame.numbers)
             {
                 currentBgNum = 0;
             }

@@ -112,7 +112,7 @@ public class mixgameC : MonoBehaviour {
                 first = UnityEngine.Random.Range(2, limitNum / 2);
                 secondList.Clear();
                 divisorList.Clear();
-                for (int i = 1; i < limitNum / 2; i++)
+                for (int i = 2; i < limitNum / 2; i++)
                 {
                     if (first * i < limitNum)
                     {

@@ -97,7 +97,7 @@ public class mulgameC : MonoBehaviour
         {
             num1 = Random.Range(2, limitNum / 2);
             numIndexs.Clear();
-            for (int index = 1; index < limitNum / 2; index++)
+            for (int index = 2; index < limitNum / 2; index++)
             {
                 if (num1 * index < limitNum)
                 {

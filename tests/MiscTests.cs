@@ -35,6 +35,15 @@ public class MiscTests
             Assert.True(GameObject.Find("Canvas/tip(Clone)"));
             game.Do("wait 2");
             Assert.Null(Player.Lookup("tip(Clone)"));
+            Tipmanager.instance.ShowClickTip(new Vector3(2, 2, 0));
+            Tipmanager.instance.ShowClickTipUI(Vector3.zero, GameObject.Find("Canvas").transform);
+            Assert.Equal(78f, GameObject.Find("Canvas/tip(Clone)").transform.localScale.x);
+            game.Do("wait 1.5");
+            Assert.False(GameObject.Find("Canvas/tip(Clone)"));
+            Tipmanager.instance.ShowClickTipUI(Vector3.zero, GameObject.Find("Canvas").transform);
+            Assert.True(GameObject.Find("Canvas/tip(Clone)"));
+            game.Do("wait 1.5");
+            Assert.False(GameObject.Find("Canvas/tip(Clone)"));
         }
     }
 
