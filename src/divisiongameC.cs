@@ -74,35 +74,35 @@ public class divisiongameC : MonoBehaviour
     {
         chooseUI.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -90);
         int num1 = Random.Range(2, limitNum);
-        List<int> indexList = new List<int>();
+        List<int> divisorList = new List<int>();
         for (int i = num1; i > 0; i--)
         {
             if (num1 % i == 0)
             {
-                indexList.Add(i);
+                divisorList.Add(i);
             }
         }
-        int index = Random.Range(0, indexList.Count);
-        int n2 = indexList[index];
-        rightAnswer = num1 / n2;
-        while (allQuestions.Contains(new Vector2(num1, n2)) || indexList.Count == 2)
+        int index = Random.Range(0, divisorList.Count);
+        int divisor = divisorList[index];
+        rightAnswer = num1 / divisor;
+        while (allQuestions.Contains(new Vector2(num1, divisor)) || divisorList.Count == 2)
         {
             num1 = Random.Range(1, limitNum);
-            indexList.Clear();
+            divisorList.Clear();
             for (int i = num1; i > 0; i--)
             {
                 if (num1 % i == 0)
                 {
-                    indexList.Add(i);
+                    divisorList.Add(i);
                 }
             }
-            index = Random.Range(0, indexList.Count);
-            n2 = indexList[index];
-            rightAnswer = num1 / n2;
+            index = Random.Range(0, divisorList.Count);
+            divisor = divisorList[index];
+            rightAnswer = num1 / divisor;
         }
-        allQuestions.Add(new Vector2(num1, n2));
+        allQuestions.Add(new Vector2(num1, divisor));
         questionTrans.Find("1/num").GetComponent<Text>().text = num1.ToString();
-        questionTrans.Find("2/num").GetComponent<Text>().text = n2.ToString();
+        questionTrans.Find("2/num").GetComponent<Text>().text = divisor.ToString();
         questionTrans.Find("3/main/num").GetComponent<Text>().text = rightAnswer.ToString();
         List<int> tempRandomList = new List<int>();
         tempRandomList.Add(rightAnswer);

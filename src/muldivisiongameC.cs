@@ -80,16 +80,16 @@ public class muldivisiongameC : MonoBehaviour
     void GenerateGame()
     {
         chooseUI.GetComponent<RectTransform>().anchoredPosition = new Vector2(-85,-97);
-        int num = Random.Range(0, 2);
-        if (num == 0)
+        int operateType = Random.Range(0, 2);
+        if (operateType == 0)
         {
-            int mul1 = Random.Range(2, limitNum/2);
-            List<int> mulIndex = new List<int>();
+            int first = Random.Range(2, limitNum/2);
+            List<int> secondList = new List<int>();
             for (int index = 2; index < limitNum/2; index++)
             {
-                if (mul1*index < limitNum)
+                if (first*index < limitNum)
                 {
-                    mulIndex.Add(index);
+                    secondList.Add(index);
                 }
                 else
                 {
@@ -97,30 +97,30 @@ public class muldivisiongameC : MonoBehaviour
                 }
             }
 
-            int randomIndex = Random.Range(0, mulIndex.Count);
-            int index1 = mulIndex[randomIndex];
-            List<int> divisionIndex = new List<int>();
-            for (int index = mul1*index1; index > 0; index--)
+            int randomIndex = Random.Range(0, secondList.Count);
+            int second = secondList[randomIndex];
+            List<int> divisorList = new List<int>();
+            for (int index = first*second; index > 0; index--)
             {
-                if (mul1*index1%index == 0)
+                if (first*second%index == 0)
                 {
-                    divisionIndex.Add(index);
+                    divisorList.Add(index);
                 }
             }
-            randomIndex = Random.Range(0, divisionIndex.Count);
-            int index2 = divisionIndex[randomIndex];
-            rightAnswer = (mul1*index1)/index2;
-            while (allQuestions.Contains(new Vector3(mul1, index1, index2)))
+            randomIndex = Random.Range(0, divisorList.Count);
+            int divisor = divisorList[randomIndex];
+            rightAnswer = (first*second)/divisor;
+            while (allQuestions.Contains(new Vector3(first, second, divisor)))
             {
-                Debug.Log(mul1+","+index1+","+index2);
-                mul1 = Random.Range(2, limitNum / 2);
-                mulIndex.Clear();
-                divisionIndex.Clear();
+                Debug.Log(first+","+second+","+divisor);
+                first = Random.Range(2, limitNum / 2);
+                secondList.Clear();
+                divisorList.Clear();
                 for (int index = 1; index < limitNum / 2; index++)
                 {
-                    if (mul1 * index < limitNum)
+                    if (first * index < limitNum)
                     {
-                        mulIndex.Add(index);
+                        secondList.Add(index);
                     }
                     else
                     {
@@ -128,78 +128,78 @@ public class muldivisiongameC : MonoBehaviour
                     }
                 }
 
-                randomIndex = Random.Range(0, mulIndex.Count);
-                index1 = mulIndex[randomIndex];
-                for (int index = mul1 * index1; index > 0; index--)
+                randomIndex = Random.Range(0, secondList.Count);
+                second = secondList[randomIndex];
+                for (int index = first * second; index > 0; index--)
                 {
-                    if (mul1 * index1 % index == 0)
+                    if (first * second % index == 0)
                     {
-                        divisionIndex.Add(index);
+                        divisorList.Add(index);
                     }
                 }
-                randomIndex = Random.Range(0, divisionIndex.Count);
-                index2 = divisionIndex[randomIndex];
-                rightAnswer = (mul1 * index1) / index2;
+                randomIndex = Random.Range(0, divisorList.Count);
+                divisor = divisorList[randomIndex];
+                rightAnswer = (first * second) / divisor;
             }
-            allQuestions.Add(new Vector3(mul1,index1,index2));
-            QuestionTrans.Find("1").GetComponent<Text>().text = mul1.ToString();
-            QuestionTrans.Find("2").GetComponent<Text>().text = index1.ToString();
-            QuestionTrans.Find("3").GetComponent<Text>().text = index2.ToString();
+            allQuestions.Add(new Vector3(first,second,divisor));
+            QuestionTrans.Find("1").GetComponent<Text>().text = first.ToString();
+            QuestionTrans.Find("2").GetComponent<Text>().text = second.ToString();
+            QuestionTrans.Find("3").GetComponent<Text>().text = divisor.ToString();
             QuestionTrans.Find("4").GetComponent<Text>().text = "?";
             QuestionTrans.Find("operate1").GetComponent<Image>().sprite = Resources.Load<Sprite>("Texture/mixgame/mul");
             QuestionTrans.Find("operate2").GetComponent<Image>().sprite = Resources.Load<Sprite>("Texture/mixgame/division");
         }
         else
         {
-            int num1 = Random.Range(2, limitNum);
-            List<int> subIndex = new List<int>();
-            for (int index = num1; index > 0; index--)
+            int dividend = Random.Range(2, limitNum);
+            List<int> divisorList = new List<int>();
+            for (int index = dividend; index > 0; index--)
             {
-                if (num1%index == 0)
+                if (dividend%index == 0)
                 {
-                    subIndex.Add(index);
+                    divisorList.Add(index);
                 }
             }
-            int randomIndex = Random.Range(0, subIndex.Count);
-            int divisionIndex = subIndex[randomIndex];
-            List<int> mulIndex = new List<int>();
-            for (int index = 1; index <= limitNum/num1*divisionIndex; index ++)
+            int randomIndex = Random.Range(0, divisorList.Count);
+            int divisor = divisorList[randomIndex];
+            List<int> multiplierList = new List<int>();
+            for (int index = 1; index <= limitNum/dividend*divisor; index ++)
             {
-                mulIndex.Add(index);
+                multiplierList.Add(index);
             }
-            randomIndex = Random.Range(0, mulIndex.Count);
-            int index1 = mulIndex[randomIndex];
-            rightAnswer = (num1/divisionIndex)*index1;
-            while (allQuestions.Contains(new Vector3(num1, divisionIndex, index1)))
+            randomIndex = Random.Range(0, multiplierList.Count);
+            int multiplier = multiplierList[randomIndex];
+            rightAnswer = (dividend/divisor)*multiplier;
+            while (allQuestions.Contains(new Vector3(dividend, divisor, multiplier)))
             {
-                Debug.Log(num1 + "," + divisionIndex + "," + index1);
-                num1 = Random.Range(2, limitNum);
-                subIndex.Clear();
-                mulIndex.Clear();
-                for (int index = num1; index > 0; index--)
+                Debug.Log(dividend + "," + divisor + "," + multiplier);
+                dividend = Random.Range(2, limitNum);
+                divisorList.Clear();
+                multiplierList.Clear();
+                for (int index = dividend; index > 0; index--)
                 {
-                    if (num1 % index == 0)
+                    if (dividend % index == 0)
                     {
-                        subIndex.Add(index);
+                        divisorList.Add(index);
                     }
                 }
-                randomIndex = Random.Range(0, subIndex.Count);
-                divisionIndex = subIndex[randomIndex];
+                randomIndex = Random.Range(0, divisorList.Count);
+                divisor = divisorList[randomIndex];
 
-                mulIndex = new List<int>();
-                for (int index = 1; index <= limitNum / num1 * divisionIndex; index++)
+                multiplierList = new List<int>();
+                for (int index = 1; index <= limitNum / dividend * divisor; index++)
                 {
-                    mulIndex.Add(index);
+                    multiplierList.Add(index);
                 }
 
-                randomIndex = Random.Range(0, mulIndex.Count);
-                index1 = mulIndex[randomIndex];
-                rightAnswer = (num1 / divisionIndex) * index1;
+                randomIndex = Random.Range(0, multiplierList.Count);
+                multiplier = multiplierList[randomIndex];
+                rightAnswer = (dividend / divisor) * multiplier;
             }
-            allQuestions.Add(new Vector3(num1, divisionIndex, index1));
-            QuestionTrans.Find("1").GetComponent<Text>().text = num1.ToString();
-            QuestionTrans.Find("2").GetComponent<Text>().text = divisionIndex.ToString();
-            QuestionTrans.Find("3").GetComponent<Text>().text = index1.ToString();
+            allQuestions.Add(new Vector3(dividend, divisor, multiplier));
+            QuestionTrans.Find("1").GetComponent<Text>().text = dividend.ToString();
+            QuestionTrans.Find("2").GetComponent<Text>().text = divisor.ToString();
+            QuestionTrans.Find("3").GetComponent<Text>().text = multiplier.ToString();
             QuestionTrans.Find("4").GetComponent<Text>().text = "?";
             QuestionTrans.Find("operate1").GetComponent<Image>().sprite = Resources.Load<Sprite>("Texture/mixgame/division");
             QuestionTrans.Find("operate2").GetComponent<Image>().sprite = Resources.Load<Sprite>("Texture/mixgame/mul");

@@ -78,30 +78,30 @@ public class mulgameC : MonoBehaviour
     {
         chooseUI.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -90);
         int num1 = Random.Range(2, limitNum/2);
-        List<int> numIndexs = new List<int>();
+        List<int> num2List = new List<int>();
         for (int index = 2; index < limitNum/2; index++)
         {
             if (num1*index < limitNum)
             {
-                numIndexs.Add(index);
+                num2List.Add(index);
             }
             else
             {
                 break;
             }
         }
-        int randomIndex = Random.Range(0, numIndexs.Count);
-        int index1 = numIndexs[randomIndex];
-        rightAnswer = num1*index1;
-        while (allQuestions.Contains(new Vector2(num1,index1)))
+        int randomIndex = Random.Range(0, num2List.Count);
+        int num2 = num2List[randomIndex];
+        rightAnswer = num1*num2;
+        while (allQuestions.Contains(new Vector2(num1,num2)))
         {
             num1 = Random.Range(2, limitNum / 2);
-            numIndexs.Clear();
+            num2List.Clear();
             for (int index = 2; index < limitNum / 2; index++)
             {
                 if (num1 * index < limitNum)
                 {
-                    numIndexs.Add(index);
+                    num2List.Add(index);
                 }
                 else
                 {
@@ -109,13 +109,13 @@ public class mulgameC : MonoBehaviour
                 }
             }
 
-            randomIndex = Random.Range(0, numIndexs.Count);
-            index1 = numIndexs[randomIndex];
-            rightAnswer = num1 * index1;
+            randomIndex = Random.Range(0, num2List.Count);
+            num2 = num2List[randomIndex];
+            rightAnswer = num1 * num2;
         }
-        allQuestions.Add(new Vector2(num1, index1));
+        allQuestions.Add(new Vector2(num1, num2));
         questionTrans.Find("1/num").GetComponent<Text>().text = num1.ToString();
-        questionTrans.Find("2/num").GetComponent<Text>().text = index1.ToString();
+        questionTrans.Find("2/num").GetComponent<Text>().text = num2.ToString();
         questionTrans.Find("3/main/num").GetComponent<Text>().text = rightAnswer.ToString();
         List<int> allNums = new List<int>();
         allNums.Add(rightAnswer);

@@ -35,14 +35,14 @@ public class reducegameC : MonoBehaviour {
         {
             if (Input.GetMouseButtonDown(0))
             {
-                RaycastHit2D ray = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
-                if (ray.collider != null)
+                RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
+                if (hit.collider != null)
                 {
-                    if(ray.transform.parent.name == "ChooseUI")
+                    if(hit.transform.parent.name == "ChooseUI")
                     {
                         gameBegin = false;
                         completeNum++;
-                        if (ray.collider.transform.Find("num").GetComponent<Text>().text == rightAnswer.ToString())
+                        if (hit.collider.transform.Find("num").GetComponent<Text>().text == rightAnswer.ToString())
                         {
                             allright++;
                             AudioPlayer.Instance.PlaySound(GameData.instance.GetRandomSuccedVoice(), 1, 0);
