@@ -61,7 +61,7 @@ public class GameManager : MonoBehaviour
                 }
                 else
                 {
-                    Destroy(GameObject.Find("Canvas/RelaxPage").gameObject);
+                    Destroy(GameObject.Find("Canvas/RelaxPage"));
 
                     gametimer = 0;
                     relaxtimer = 0;

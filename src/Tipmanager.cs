@@ -19,36 +19,36 @@ public class Tipmanager : MonoBehaviour {
 
 
     string PrefabPath = "tip/tip";
-    static GameObject go=null;
-    static GameObject tipprefab = null;
+    static GameObject tipPrefab=null;
+    static GameObject tip = null;
 
     /// <summary>
     /// 显示移动提示
     /// </summary>
     public void ShowMoveTip(Vector3 beginPos ,Vector3 EndPos)
     {
-        if(go==null)
+        if(tipPrefab==null)
         {
-            go = Resources.Load<GameObject>(PrefabPath);
+            tipPrefab = Resources.Load<GameObject>(PrefabPath);
 
         }
          
-        if (tipprefab == null)
+        if (tip == null)
         {
-            tipprefab = GameObject.Instantiate(go);
-            tipprefab.transform.position = new Vector3(beginPos.x, beginPos.y, 0);
-            tipprefab.transform.localScale = Vector3.one;
-            tipprefab.transform.DOMove(EndPos, 1.5f).SetLoops(2).OnComplete(delegate {
-                Destroy(tipprefab);
+            tip = GameObject.Instantiate(tipPrefab);
+            tip.transform.position = new Vector3(beginPos.x, beginPos.y, 0);
+            tip.transform.localScale = Vector3.one;
+            tip.transform.DOMove(EndPos, 1.5f).SetLoops(2).OnComplete(delegate {
+                Destroy(tip);
             });
 
         }
         else
         {
-            tipprefab.transform.DOKill();
-            tipprefab.transform.position = new Vector3(beginPos.x, beginPos.y, 0);
-            tipprefab.transform.DOMove(EndPos, 1.5f).SetLoops(2).OnComplete(delegate {
-                Destroy(tipprefab);
+            tip.transform.DOKill();
+            tip.transform.position = new Vector3(beginPos.x, beginPos.y, 0);
+            tip.transform.DOMove(EndPos, 1.5f).SetLoops(2).OnComplete(delegate {
+                Destroy(tip);
             });
         }
 
@@ -61,27 +61,27 @@ public class Tipmanager : MonoBehaviour {
     /// </summary>
     public void ShowClickTip(Vector3 beginPos)
     {
-        if (go == null)
+        if (tipPrefab == null)
         {
-            go = Resources.Load<GameObject>(PrefabPath);
+            tipPrefab = Resources.Load<GameObject>(PrefabPath);
 
         }
-        if (tipprefab == null)
+        if (tip == null)
         {
-            tipprefab = GameObject.Instantiate(go);
-            tipprefab.transform.position = new Vector3(beginPos.x, beginPos.y, 0);
-            tipprefab.transform.localScale = Vector3.one;
-            tipprefab.transform.DOMoveY(beginPos.y + 0.5f, 1).SetLoops(4, LoopType.Yoyo).OnComplete(delegate {
-                Destroy(tipprefab);
+            tip = GameObject.Instantiate(tipPrefab);
+            tip.transform.position = new Vector3(beginPos.x, beginPos.y, 0);
+            tip.transform.localScale = Vector3.one;
+            tip.transform.DOMoveY(beginPos.y + 0.5f, 1).SetLoops(4, LoopType.Yoyo).OnComplete(delegate {
+                Destroy(tip);
             });
 
         }
         else
         {
-            tipprefab.transform.DOKill();
-            tipprefab.transform.position = new Vector3(beginPos.x, beginPos.y, 0);
-            tipprefab.transform.DOMoveY(beginPos.y + 0.5f, 1).SetLoops(4, LoopType.Yoyo).OnComplete(delegate {
-                Destroy(tipprefab);
+            tip.transform.DOKill();
+            tip.transform.position = new Vector3(beginPos.x, beginPos.y, 0);
+            tip.transform.DOMoveY(beginPos.y + 0.5f, 1).SetLoops(4, LoopType.Yoyo).OnComplete(delegate {
+                Destroy(tip);
             });
         }
 
@@ -91,27 +91,27 @@ public class Tipmanager : MonoBehaviour {
     /// </summary>
     public void ShowClickTip(Vector3 beginPos,Vector3 offset)
     {
-        if (go == null)
+        if (tipPrefab == null)
         {
-            go = Resources.Load<GameObject>(PrefabPath);
+            tipPrefab = Resources.Load<GameObject>(PrefabPath);
 
         }
-        if (tipprefab == null)
+        if (tip == null)
         {
-            tipprefab = GameObject.Instantiate(go);
-            tipprefab.transform.position = new Vector3(beginPos.x+offset.x, beginPos.y+offset.y, 0);
-            tipprefab.transform.localScale = Vector3.one;
-            tipprefab.transform.DOMoveY(beginPos.y + offset.y + 0.5f, 1).SetLoops(4, LoopType.Yoyo).OnComplete(delegate {
-                Destroy(tipprefab);
+            tip = GameObject.Instantiate(tipPrefab);
+            tip.transform.position = new Vector3(beginPos.x+offset.x, beginPos.y+offset.y, 0);
+            tip.transform.localScale = Vector3.one;
+            tip.transform.DOMoveY(beginPos.y + offset.y + 0.5f, 1).SetLoops(4, LoopType.Yoyo).OnComplete(delegate {
+                Destroy(tip);
             });
 
         }
         else
         {
-            tipprefab.transform.DOKill();
-            tipprefab.transform.position = new Vector3(beginPos.x + offset.x, beginPos.y + offset.y, 0);
-            tipprefab.transform.DOMoveY(beginPos.y + offset.y + 0.5f, 1).SetLoops(4, LoopType.Yoyo).OnComplete(delegate {
-                Destroy(tipprefab);
+            tip.transform.DOKill();
+            tip.transform.position = new Vector3(beginPos.x + offset.x, beginPos.y + offset.y, 0);
+            tip.transform.DOMoveY(beginPos.y + offset.y + 0.5f, 1).SetLoops(4, LoopType.Yoyo).OnComplete(delegate {
+                Destroy(tip);
             });
         }
 
@@ -121,44 +121,44 @@ public class Tipmanager : MonoBehaviour {
     /// </summary>
     public void ShowClickTipUI(Vector3 beginPos ,Transform trans=null)
     {
-        if (go == null)
+        if (tipPrefab == null)
         {
-            go = Resources.Load<GameObject>(PrefabPath);
+            tipPrefab = Resources.Load<GameObject>(PrefabPath);
 
         }
-        if (tipprefab == null)
+        if (tip == null)
         {
-            tipprefab = GameObject.Instantiate(go);
+            tip = GameObject.Instantiate(tipPrefab);
             if(trans!=null)
             {
-                tipprefab.transform.SetParent(trans);
+                tip.transform.SetParent(trans);
             }
            
-            tipprefab.transform.localPosition =Vector3.zero;
-            tipprefab.transform.localScale = new Vector3(78, 78, 78);
-            tipprefab.transform.DOMoveY(beginPos.y + 0.5f, 1).SetLoops(4,LoopType.Yoyo).OnStepComplete(delegate {
-                tipprefab.gameObject.SetActive(!tipprefab.gameObject.activeSelf);
+            tip.transform.localPosition =Vector3.zero;
+            tip.transform.localScale = new Vector3(78, 78, 78);
+            tip.transform.DOMoveY(beginPos.y + 0.5f, 1).SetLoops(4,LoopType.Yoyo).OnStepComplete(delegate {
+                tip.SetActive(!tip.activeSelf);
 
             }).OnComplete(delegate {
-                Destroy(tipprefab);
+                Destroy(tip);
             });
 
         }
         else
         {
-            tipprefab.transform.DOKill();
+            tip.transform.DOKill();
             if (trans != null)
             {
-                tipprefab.transform.SetParent(trans);
+                tip.transform.SetParent(trans);
             }
-            tipprefab.transform.localPosition = Vector3.zero;
-            tipprefab.transform.localScale = new Vector3(78, 78, 78);
-            tipprefab.SetActive(true);
-            tipprefab.transform.DOMoveY(beginPos.y + 0.5f, 1).SetLoops(4, LoopType.Yoyo).OnStepComplete(delegate {
-                tipprefab.gameObject.SetActive(!tipprefab.gameObject.activeSelf);
+            tip.transform.localPosition = Vector3.zero;
+            tip.transform.localScale = new Vector3(78, 78, 78);
+            tip.SetActive(true);
+            tip.transform.DOMoveY(beginPos.y + 0.5f, 1).SetLoops(4, LoopType.Yoyo).OnStepComplete(delegate {
+                tip.SetActive(!tip.activeSelf);
 
             }).OnComplete(delegate {
-                Destroy(tipprefab);
+                Destroy(tip);
             });
         }
     }

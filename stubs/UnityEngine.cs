@@ -193,11 +193,6 @@ namespace UnityEngine
             }
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public Transform transform
         {
             get { return rectTransform; }
