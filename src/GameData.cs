@@ -158,14 +158,14 @@ public class GameData
     /// <summary>
     /// Evalute流程
     /// </summary>
-    public void isShowEvalute()
+    public void ShowEvaluteIfDue()
     {
         if (PlayerPrefs.GetInt("Evalute") == 0 && CalculateTime(PlayerPrefs.GetString("EvaluteTime")))
         {
             if (GameTime > 2)
             {
                 GameTime = 0;
-                UIManager.instance.ShowLorroFenEvalute(GameObject.Find("Canvas").transform);
+                UIManager.instance.ShowEvalutePage(GameObject.Find("Canvas").transform);
                 PlayerPrefs.SetString("EvaluteTime", System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
             }
             else

@@ -63,7 +63,7 @@ public class UIManager
     /// <summary>
     /// 评价
     /// </summary>
-    public void ShowLorroFenEvalute(Transform parent)
+    public void ShowEvalutePage(Transform parent)
     {
         ShowPage("EvalutePage", parent);
     }

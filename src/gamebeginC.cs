@@ -16,7 +16,7 @@ public class gamebeginC : MonoBehaviour {
         transform.Find("btn_limitNum").GetComponent<Image>().sprite = Resources.Load<Sprite>("Texture/gamebegin/ui_"+limitNum.ToString());
         ADManager.instance.Showbanner();
         PluginManager.Instance.ShowNativeIconAd();
-        GameData.instance.isShowEvalute();
+        GameData.instance.ShowEvaluteIfDue();
     }
 	// Update is called once per frame
 	void Update () {
