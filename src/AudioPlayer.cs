@@ -59,8 +59,7 @@ public class AudioPlayer
     #region 背景音乐功能函数
     protected string GetBgMusicPath(string fileName)
     {
-        string path = "Sound/BgMusic/" + fileName;
-        return path;
+        return "Sound/BgMusic/" + fileName;
     }
     //播放背景音乐
     public void PlayBgMusic(string fileName)
@@ -82,14 +81,12 @@ public class AudioPlayer
         if(lan.Length!=0)
             languagePath = lan + "/";
 
-        string path = "Sound/Voice/" + languagePath + fileName;
-        return path;
+        return "Sound/Voice/" + languagePath + fileName;
     }
 
     protected string GetSoundEffectPath(string fileName)
     {
-        string path = "Sound/Effect/" + fileName;
-        return path;
+        return "Sound/Effect/" + fileName;
     }
 
     public void PlayMusic(string fileName, float volume = 1.0f, bool isLoop = true, bool dontDestroy=false)

@@ -187,9 +187,7 @@ public class GameData
         {
             return true;
         }
-        System.DateTime nowTime = System.DateTime.Now;//获取现在时间
-        System.DateTime yTime = Convert.ToDateTime(time);//转换
-        System.TimeSpan sp = nowTime.Subtract(yTime);//相减
+        System.TimeSpan sp = System.DateTime.Now.Subtract(parsedTime);//相减
         if (sp.Days < 1)
         {
             return false;

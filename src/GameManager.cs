@@ -29,7 +29,7 @@ public class GameManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (isKeepEyeMode == true)
+        if (isKeepEyeMode)
         {
             if (gametimer < GameTime)
             {
@@ -41,7 +41,7 @@ public class GameManager : MonoBehaviour
                 {
                     relaxG = Resources.Load("UIPrefab/RelaxPage") as GameObject;
                     
-                    relaxG = GameObject.Instantiate<GameObject>(relaxG, Vector3.zero, Quaternion.identity);
+                    relaxG = GameObject.Instantiate(relaxG, Vector3.zero, Quaternion.identity);
                     relaxG.name = "RelaxPage";
                     relaxG.transform.SetParent(GameObject.Find("Canvas").transform);
                     relaxG.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
@@ -109,14 +109,12 @@ public class GameManager : MonoBehaviour
     {
         if (focus)
         {
-            DateTime testDate;  
-            bool  isDate= DateTime.TryParse(PlayerPrefs.GetString("intervalTime"),out testDate);
-            
-            if (isDate)
+            DateTime intervalTime;
+            if (DateTime.TryParse(PlayerPrefs.GetString("intervalTime"), out intervalTime))
             {
                 if (this.isshowEvalute)
                 {
-                    TimeSpan ts = (DateTime.Now - Convert.ToDateTime(PlayerPrefs.GetString("intervalTime")));
+                    TimeSpan ts = DateTime.Now - intervalTime;
                     if (ts.TotalSeconds >= 5)
                     {
                         PlayerPrefs.SetInt("Evalute", 1);

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using LitJson;
 
 public class OpenWebPage
 {
@@ -82,10 +81,7 @@ public class OpenWebPage
     }
     public void ShowRestoreBox()
     {
-        JsonData temp = LanguageManager.instance.GetUILanguage();
-
-        string tempstr = temp["restoreMessage"].ToString();
-        PopAlert(tempstr);
+        PopAlert(LanguageManager.instance.GetTargetStr("restoreMessage"));
     }
     public void OpenAppstore()
     {

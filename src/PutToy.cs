@@ -141,10 +141,7 @@ public class PutToy : MonoBehaviour
 
     protected virtual Sprite GetIconSprite(int idx)
     {
-        Sprite sprite = null;
-        string path = "Image/Dollmachine/" + allToys[idx];
-        sprite = Resources.Load<Sprite>(path);
-        return sprite;
+        return Resources.Load<Sprite>("Image/Dollmachine/" + allToys[idx]);
     }
 
     private void ShowItemInScrollRect()

@@ -142,13 +142,13 @@ public class UI_morebtn : MonoBehaviour {
     void Start()
     {
         if (Screen.width > Screen.height) {
-            currentContent = transform.Find("more/Rect/Content_h").transform;
+            currentContent = transform.Find("more/Rect/Content_h");
             int width = totalNum % 2 == 1 ? totalNum / 2 + 1 : totalNum / 2;
             currentContent.GetComponent<RectTransform>().sizeDelta = new Vector2(480 * (width) + 200, 819);
             currentContent.GetComponent<RectTransform>().anchoredPosition = new Vector2((480 * (width) + 200) / 2, 0f);
             transform.Find("more/Rect").GetComponent<ScrollRect>().horizontal = true;
         } else {
-            currentContent = transform.Find("more/Rect/Content_v").transform;
+            currentContent = transform.Find("more/Rect/Content_v");
             int width = totalNum % 2 == 1 ? totalNum / 2 + 1 : totalNum / 2;
             currentContent.GetComponent<RectTransform>().sizeDelta = new Vector2(984, 400 * (width) + 200);
             currentContent.GetComponent<RectTransform>().anchoredPosition = new Vector2(25, -(400 * (width) + 200) / 2);

@@ -34,7 +34,7 @@ public class divisiongameC : MonoBehaviour
 
     void Update()
     {
-        if (gameBegin == true)
+        if (gameBegin)
         {
             if (Input.GetMouseButtonDown(0))
             {

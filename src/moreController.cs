@@ -72,29 +72,29 @@ public class moreController : MonoBehaviour {
         JsonData jd_array = JsonMapper.ToObject(jsonStr);
         int width = jd_array.Count;
         if (Screen.width > Screen.height) {
-            currentContent = transform.Find("more/Rect/Content_h").transform;
+            currentContent = transform.Find("more/Rect/Content_h");
             int width1 = width % 2 == 1 ? width / 2 + 1 : width / 2;
             currentContent.GetComponent<RectTransform>().sizeDelta = new Vector2(480 * (width1) + 200, 819);
             currentContent.GetComponent<RectTransform>().anchoredPosition = new Vector2((480 * (width1) + 200) / 2, 0f);
             transform.Find("more/Rect").GetComponent<ScrollRect>().horizontal = true;
 
-            transform.Find("btn_more").transform.localScale = Vector3.one;
-            transform.Find("more/btn_quit").transform.localScale = Vector3.one;
-            transform.Find("bg").transform.localScale = Vector3.one;
+            transform.Find("btn_more").localScale = Vector3.one;
+            transform.Find("more/btn_quit").localScale = Vector3.one;
+            transform.Find("bg").localScale = Vector3.one;
        
 
 
         } else {
         
-            currentContent = transform.Find("more/Rect/Content_v").transform;
+            currentContent = transform.Find("more/Rect/Content_v");
             int width1 = width % 2 == 1 ? width / 2 + 1 : width / 2;
             currentContent.GetComponent<RectTransform>().sizeDelta = new Vector2(984, 400 * (width1) + 200);
             currentContent.GetComponent<RectTransform>().anchoredPosition = new Vector2(25, -(400 * (width1) + 200) / 2);
             transform.Find("more/Rect").GetComponent<ScrollRect>().vertical = true;
 
-            transform.Find("btn_more").transform.localScale = new Vector3(1.4f, 1.4f, 1.4f);
-            transform.Find("more/btn_quit").transform.localScale = new Vector3(1.4f, 1.4f, 1.4f);
-            transform.Find("bg").transform.localScale = new Vector3(1.4f, 1.4f, 1.4f);
+            transform.Find("btn_more").localScale = new Vector3(1.4f, 1.4f, 1.4f);
+            transform.Find("more/btn_quit").localScale = new Vector3(1.4f, 1.4f, 1.4f);
+            transform.Find("bg").localScale = new Vector3(1.4f, 1.4f, 1.4f);
 
         }
 
