@@ -47,7 +47,7 @@ public class GameManager : MonoBehaviour
                     relaxG.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
                     relaxG.GetComponent<RectTransform>().offsetMax = Vector2.zero;
                     relaxG.GetComponent<RectTransform>().offsetMin = Vector2.zero;
-                    relaxG.transform.localScale = new Vector3(1, 1, 1);
+                    relaxG.transform.localScale = Vector3.one;
                    
                 }
                 else

@@ -83,7 +83,7 @@ public class UIManager
         GameObject page = GameObject.Instantiate(Resources.Load(PagePath + name) as GameObject);
         page.name = name;
         page.transform.SetParent(parent);
-        page.transform.localScale = new Vector3(1, 1, 1);
+        page.transform.localScale = Vector3.one;
         RectTransform rect = page.GetComponent<RectTransform>();
         rect.anchoredPosition3D = Vector3.zero;
         rect.offsetMax = Vector2.zero;

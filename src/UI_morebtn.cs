@@ -169,7 +169,7 @@ public class UI_morebtn : MonoBehaviour {
             GameObject item = Resources.Load(PrefabPath) as GameObject;
             item = Instantiate(item);
             item.transform.SetParent(currentContent);
-            item.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+            item.GetComponent<RectTransform>().localScale = Vector3.one;
             item.transform.Find("bg_game").GetComponent<Image>().sprite = Resources.Load<Sprite>(bgPath + tempkey.ToString());
             item.transform.Find("bg_icon").GetComponent<Image>().sprite = Resources.Load<Sprite>(btnbgPath + tempkey.ToString());
             item.transform.Find("bg_download/txt_download").GetComponent<Text>().font = font;
@@ -239,7 +239,7 @@ public class UI_morebtn : MonoBehaviour {
             transform.Find("btn_more").GetComponent<Image>().sprite = Resources.Load<Sprite>(btnbgPath + ((Allgame)currentBgNum).ToString());
 
             transform.Find("btn_more").GetComponent<RectTransform>().rotation = Quaternion.Euler(0, 90, 0);
-            transform.Find("btn_more").GetComponent<RectTransform>().DORotateQuaternion(Quaternion.Euler(0, 0, 0), 0.5f);
+            transform.Find("btn_more").GetComponent<RectTransform>().DORotateQuaternion(Quaternion.identity, 0.5f);
         }
 
     }

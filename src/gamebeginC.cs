@@ -72,7 +72,7 @@ public class gamebeginC : MonoBehaviour {
     {
         AudioPlayer.Instance.PlayUIButtonSound();
         GameSettingCon.instance.transform.SetParent(GameObject.Find("Canvas").transform);
-        GameSettingCon.instance.transform.localScale = new Vector3(1,1,1);
+        GameSettingCon.instance.transform.localScale = Vector3.one;
         GameSettingCon.instance.GetComponent<RectTransform>().offsetMax = Vector2.zero;
         GameSettingCon.instance.GetComponent<RectTransform>().offsetMin = Vector2.zero;
         GameSettingCon.instance.normalSetting();

@@ -40,7 +40,7 @@ public class moreController : MonoBehaviour {
 		
         localTxTpath = "/more_googleplay.txt";
 
-        transform.Find("btn_more").GetComponent<Image>().sprite = Resources.Load<Sprite>("MoreImage/logo/space");
+        transform.Find("btn_more").GetComponent<Image>().sprite = Resources.Load<Sprite>(logoPath + "space");
         transform.Find("bg").gameObject.SetActive(true);
         //先从本地取Json文件更新
         if (moreInfo.instance.isFinishUpdate)
@@ -112,7 +112,7 @@ public class moreController : MonoBehaviour {
             GameObject item = Resources.Load(PrefabPath) as GameObject;
             item = Instantiate(item);
             item.transform.SetParent(currentContent);
-            item.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+            item.GetComponent<RectTransform>().localScale = Vector3.one;
             if (isloaded == false)
             {
 
@@ -182,7 +182,7 @@ public class moreController : MonoBehaviour {
            transform.Find("btn_more").GetComponent<Image>().sprite = allSprite[currentBgNum];
 
             transform.Find("btn_more").GetComponent<RectTransform>().rotation = Quaternion.Euler(0, 90, 0);
-            transform.Find("btn_more").GetComponent<RectTransform>().DORotateQuaternion(Quaternion.Euler(0, 0, 0), 0.5f);
+            transform.Find("btn_more").GetComponent<RectTransform>().DORotateQuaternion(Quaternion.identity, 0.5f);
         }
 
     }
