@@ -3,7 +3,6 @@ using LitJson;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.Networking;
 using UnityEngine.UI;
 
 public class UI_morebtn : MonoBehaviour {

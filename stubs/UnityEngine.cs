@@ -1519,11 +1519,3 @@ namespace UnityEngine.EventSystems
         void OnEndDrag(PointerEventData eventData);
     }
 }
-
-namespace UnityEngine.Networking
-{
-    // Nothing of it is used; a namespace with no type would not reach the scripts' assembly.
-    internal static class NetworkingNamespace
-    {
-    }
-}
